@@ -41,7 +41,8 @@ public class MainMenuManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        quit = false;
+        levels = false;
         // Play hides the banner, so the banner only shows on the plain menu.
         if(next) //if to open the levels panel directly
         {
@@ -56,10 +57,6 @@ public class MainMenuManager : MonoBehaviour
         Time.timeScale = 1;
         if(showAdDelayBool)
         ShowAdDelay();
-        quit = false;
-
-      
-        levels = false;
         // Applies the saved pref to the icons and the global volume.
         if (PlayerPrefs.GetInt("sound", 1) == 0) //toggle music on/off
         {
