@@ -198,7 +198,7 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             Awaken();
-            var running = Running().ToList();
+            var running = Active().Where(b => b.enabled).ToList();
             foreach (var b in running.Where(b => !b.started))
             {
                 b.started = true;
@@ -220,14 +220,14 @@ namespace UnityEngine
 
         static void Awaken()
         {
-            foreach (var b in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.Behaviours).Where(b => !b.awoken).ToList())
+            foreach (var b in Active().Where(b => !b.awoken).ToList())
             {
                 b.awoken = true;
                 b.Call("Awake");
             }
         }
 
-        static IEnumerable<MonoBehaviour> Running() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.Behaviours).Where(b => b.enabled);
+        static IEnumerable<MonoBehaviour> Active() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.Behaviours);
     }
 }
 
