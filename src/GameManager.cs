@@ -251,7 +251,7 @@ public class GameManager : MonoBehaviour
 			Invoke("GameOverFunc",1.5f);
 		}
 
-		if(Input.GetKeyDown(KeyCode.Escape)&&gameOver)//escape button for mobiles
+		if(Input.GetKeyDown(KeyCode.Escape)&&!gameOver&&!LevelComplete)//escape button for mobiles
 		{
 			PauseFunc();
 		}

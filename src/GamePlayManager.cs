@@ -47,7 +47,7 @@ public class GamePlayManager : MonoBehaviour {
     void Update()
     {
 
-        if (Input.GetKeyDown(KeyCode.Escape) && gameOver) //escape mobile button
+        if (Input.GetKeyDown(KeyCode.Escape) && !gameOver && !LevelComplete) //escape mobile button
         {
             PauseFunc();
         }

@@ -28,7 +28,9 @@ public class GamePlayManagerTests
         Run("PauseFunc");
         Assert.True(Shown("PauseDialogue"));
         Assert.Equal(0, Time.timeScale);
-        Run("ResumeFunc");
+        Run("ResumeFunc", "key Escape");
+        Assert.True(Shown("PauseDialogue"));
+        Run("key Escape");
         Assert.False(Shown("PauseDialogue"));
         Assert.Equal(1, Time.timeScale);
         Run("Next");

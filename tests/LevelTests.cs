@@ -144,6 +144,8 @@ public class LevelTests
     {
         Level(2);
         Run("key Escape");
+        Assert.True(Shown("PauseDialogue"));
+        Run("key Escape");
         Assert.False(Shown("PauseDialogue"));
         Run("PauseFunc");
         Assert.True(Shown("PauseDialogue"));
@@ -156,7 +158,11 @@ public class LevelTests
         Run("PauseFunc", "ResumeFunc");
         Assert.False(Shown("PauseDialogue"));
         Run("set PlayerHealth 0", "wait 1.6", "key Escape");
-        Assert.True(Shown("PauseDialogue"));
+        Assert.False(Shown("PauseDialogue"));
+        Level(3);
+        Run("set levelCleared true", "wait 0.6", "key Escape");
+        Assert.False(Shown("PauseDialogue"));
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]
