@@ -277,7 +277,7 @@ public class GameManager : MonoBehaviour
                 Invoke("LevelFailM", 0.50f);
                 return;
             }
-            string niceTime = string.Format("{00:00}:{1:00}", minutes, seconds); //timer text formating
+            string niceTime = string.Format("{0:00}:{1:00}", minutes, seconds); //timer text formating
 
             TimerTxt.text = niceTime;
 
